@@ -24,9 +24,9 @@ namespace Report
         {
             System.Reflection.Module modCurrent = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0];
             string strPathNow = modCurrent.FullyQualifiedName;
-            // This keeps the directory of the running module without a trailing backslash, so
+            // This keeps the directory of the running module without a trailing separator, so
             // callers add "\\" themselves.
-            strPathNow = strPathNow.Substring(0, strPathNow.LastIndexOf(@"\"));
+            strPathNow = strPathNow.Substring(0, strPathNow.LastIndexOf(Path.DirectorySeparatorChar));
             return strPathNow;
         }
 

@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace Report
+{
+    public partial class Form1main : Form
+    {
+        public Form1main()
+        {
+            InitializeComponent();
+        }
+
+        private void button1_Click(object sender, EventArgs e)
+        {
+            // Form1 reads radioButton1 when it loads and disposes this form when it is done.
+            Form1 form1 = new Form1();
+            form1.formmain = this;
+            form1.Show();
+        }
+    }
+}
