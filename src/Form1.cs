@@ -491,7 +491,7 @@ namespace Report
                     string strhc = "";
                     string str104 = "10%";
                     int int104 = 15;
-                    HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.BLACK, 12, 0);                    
+                    HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);                    
                     iTextSharp.text.pdf.PdfPTable table = null;
                     while (SR.Peek() > 0)
                     {
@@ -536,7 +536,7 @@ namespace Report
                                             {
                                                 for (int x = j; x <= intC; x++)
                                                 {
-                                                    table.AddCell(PdfCell("", 1, 1, 4f, 6f, iTextSharp.text.BaseColor.WHITE, 1, 1));
+                                                    table.AddCell(PdfCell("", 1, 1, 4f, 6f, iTextSharp.text.BaseColor.White, 1, 1));
                                                 }
                                             }
                                             j = intC + 1;
@@ -554,14 +554,14 @@ namespace Report
                                             // built, so the header text shows on the grey
                                             // background. It is reset to black before any other
                                             // cell is built.
-                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.WHITE, 12, 0);
+                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.White, 12, 0);
                                             iTextSharp.text.pdf.PdfPCell cell = PdfCell(strsr5, 1, 1, 4f, 6f, new iTextSharp.text.BaseColor(Color.FromArgb(128, 128, 128)), 1, 1);                                            
-                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.BLACK, 12, 0);
+                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);
                                             table.AddCell(cell);
                                         }
                                         else
                                         {
-                                            table.AddCell(PdfCell(strsr5, 1, 1, 4f, 6f, iTextSharp.text.BaseColor.WHITE, 1, 1));
+                                            table.AddCell(PdfCell(strsr5, 1, 1, 4f, 6f, iTextSharp.text.BaseColor.White, 1, 1));
                                         }
                                     }
                                 }
@@ -601,7 +601,7 @@ namespace Report
                     label1.Refresh();
                     progressBar1.Refresh();
                     progressBar1.Value = 100;
-                    label1.Text = "50%";
+                    label1.Text = "100%";
                     label1.Refresh();
                     progressBar1.Refresh();
                     timer1.Enabled = false;
@@ -682,7 +682,7 @@ namespace Report
                     newPages.Add(page);
                 }
             }
-            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.BLACK, 12, 0);
+            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);
             iTextSharp.text.pdf.PdfImportedPage newPage;
             // Each imported page is drawn at the origin onto a new page of size rect, with no
             // scaling. The header and footer calls run for every page before its content is
@@ -723,7 +723,7 @@ namespace Report
             iTextSharp.text.Font normal = new iTextSharp.text.Font(zh_cn_baseFont, 12);
             iTextSharp.text.Font mediumfont = new iTextSharp.text.Font(zh_cn_baseFont, 10);
             iTextSharp.text.Font smallfont = new iTextSharp.text.Font(zh_cn_baseFont, 8);
-            iTextSharp.text.Font fontred = new iTextSharp.text.Font(zh_cn_baseFont, 12, iTextSharp.text.Font.ITALIC, iTextSharp.text.BaseColor.RED);
+            iTextSharp.text.Font fontred = new iTextSharp.text.Font(zh_cn_baseFont, 12, iTextSharp.text.Font.ITALIC, iTextSharp.text.BaseColor.Red);
             iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(4);
             iTextSharp.text.pdf.PdfPCell cell = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Convert.ToString(1), mediumfont));
             cell.HorizontalAlignment = 1;
@@ -734,7 +734,7 @@ namespace Report
             cell.Rowspan = 2;
             table.AddCell(cell);
             cell = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Convert.ToString(3), mediumfont));
-            cell.BackgroundColor = iTextSharp.text.BaseColor.GRAY;
+            cell.BackgroundColor = iTextSharp.text.BaseColor.Gray;
             table.AddCell(cell);
             cell = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Convert.ToString(4), fontred));
             table.AddCell(cell);
