@@ -34,12 +34,12 @@ namespace Spire.Doc
         {
             using (WordprocessingDocument package = WordprocessingDocument.Open(fileName, false))
             {
-                W.Body body = (W.Body)package.MainDocumentPart.Document.Body.CloneNode(true);
+                W.Body body = AddSection().Body.Element;
+                body.Append(package.MainDocumentPart.Document.Body.ChildElements.Select(e => e.CloneNode(true)));
                 foreach (W.SectionProperties properties in body.Descendants<W.SectionProperties>().ToList())
                 {
                     properties.Remove();
                 }
-                AddSection().Body.Element.Append(body.ChildElements.Select(e => e.CloneNode(true)));
             }
         }
 
