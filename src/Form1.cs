@@ -471,7 +471,8 @@ namespace Report
                 try
                 {
                     iTextSharp.text.Document document = new iTextSharp.text.Document(HeaderAndFooterEvent.rect);
-                    iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strSjab, FileMode.Create));
+                    FileStream stream = new FileStream(strSjab, FileMode.Create);
+                    iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
                     document.Open();
                     writer.PageEvent = new HeaderAndFooterEvent();
                     progressBar1.Value = 5;
@@ -592,6 +593,7 @@ namespace Report
                     writer.Flush();
                     writer.CloseStream = true;
                     document.Close();
+                    stream.Close();
                     // The generated tables come first and the appended document follows in page
                     // order.
                     string[] fileList = new string[2] { strSjab, strLjaa };
@@ -663,18 +665,21 @@ namespace Report
         {
             iTextSharp.text.pdf.PdfReader reader;
             iTextSharp.text.Document document = new iTextSharp.text.Document(HeaderAndFooterEvent.rect);
-            iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(outMergeFile, FileMode.Create));
+            FileStream stream = new FileStream(outMergeFile, FileMode.Create);
+            iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
             document.Open();
             iTextSharp.text.pdf.PdfContentByte cb = writer.DirectContent;
             HeaderAndFooterEvent.tpl = writer.DirectContent.CreateTemplate(500, 500);
             HeaderAndFooterEvent.PAGE_NUMBER = true;
             HeaderAndFooterEvent.HeaderRight = "设计计算书  " + DateTime.Now.ToString("yyyy-MM-dd");
             List<iTextSharp.text.pdf.PdfImportedPage> newPages = new List<iTextSharp.text.pdf.PdfImportedPage>();
+            List<iTextSharp.text.pdf.PdfReader> readers = new List<iTextSharp.text.pdf.PdfReader>();
             int totalPage;
             iTextSharp.text.pdf.PdfImportedPage page;
             for (int i = 0; i < fileList.Length; i++)
             {
                 reader = new iTextSharp.text.pdf.PdfReader(fileList[i]);
+                readers.Add(reader);
                 totalPage = reader.NumberOfPages;
                 for (int p = 1; p <= totalPage; p++)
                 {
@@ -698,6 +703,11 @@ namespace Report
             // This runs while the writer is still open, before document.Close.
             HeaderAndFooterEvent.OnCloseDocument1(writer, document);
             document.Close();
+            stream.Close();
+            foreach (iTextSharp.text.pdf.PdfReader r in readers)
+            {
+                r.Close();
+            }
         }        
         /// <summary>
         /// Arguments pass straight through. Note that rowplan comes before colplan and sets
