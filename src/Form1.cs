@@ -73,11 +73,11 @@ namespace Report
         }
         public void SpireWord()
         {
-            string strFz = null;
-            string strFzbb = null;
-            string strFzmbbb = null;
+            string strDataFile = null;
+            string strAppendFile = null;
+            string strOutputFile = null;
             string strShujujihe = null;
-            string strLjaa = null;
+            string strAppendCopy = null;
             progressBar1.Minimum = 0;
             progressBar1.Maximum = 100;
             progressBar1.Value = 1;
@@ -92,18 +92,18 @@ namespace Report
                     StreamReader sr = new StreamReader((GetPathNow() + "\\wjm.dat"), Encoding.Default, false);
                     // ReadLine returns null past the end of the file, so a wjm.dat with fewer than
                     // three lines throws here and ends in the catch below.
-                    strFz = sr.ReadLine().Trim();
-                    strFzbb = sr.ReadLine().Trim();
-                    if (!String.IsNullOrEmpty(strFzbb))
+                    strDataFile = sr.ReadLine().Trim();
+                    strAppendFile = sr.ReadLine().Trim();
+                    if (!String.IsNullOrEmpty(strAppendFile))
                     {
                         // This assumes a three-letter extension and swaps it for "doc". Example:
                         // "report.pdf" becomes "report.doc".
-                        strFzbb = strFzbb.Substring(0, strFzbb.Length - 3) + "doc";
+                        strAppendFile = strAppendFile.Substring(0, strAppendFile.Length - 3) + "doc";
                     }
-                    strFzmbbb = sr.ReadLine().Trim();
-                    if (!String.IsNullOrEmpty(strFzmbbb))
+                    strOutputFile = sr.ReadLine().Trim();
+                    if (!String.IsNullOrEmpty(strOutputFile))
                     {
-                        strFzmbbb = strFzmbbb.Substring(0, strFzmbbb.Length - 3) + "doc";
+                        strOutputFile = strOutputFile.Substring(0, strOutputFile.Length - 3) + "doc";
                     }
                     sr.Close();
                     // The work files are named from the output base. Example: a third line
@@ -111,12 +111,12 @@ namespace Report
                     // characters gives "C:\a\calcjj.dat" here and "C:\a\calchb.doc" next. An empty
                     // third line makes this Substring throw, which the catch below turns into a
                     // message and exit.
-                    strShujujihe = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + "jj.dat";
-                    strLjaa = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + "hb.doc";
+                    strShujujihe = strOutputFile.Substring(0, strOutputFile.Length - 4) + "jj.dat";
+                    strAppendCopy = strOutputFile.Substring(0, strOutputFile.Length - 4) + "hb.doc";
                     // The data file and appended document are copied beside the output,
                     // overwriting earlier copies, and all later reads use these copies.
-                    System.IO.File.Copy(strFzbb, strLjaa, true);
-                    System.IO.File.Copy(strFz, strShujujihe, true);
+                    System.IO.File.Copy(strAppendFile, strAppendCopy, true);
+                    System.IO.File.Copy(strDataFile, strShujujihe, true);
                }
                else
                {
@@ -136,7 +136,7 @@ namespace Report
                 System.Environment.Exit(0);
                 return;
             }
-            if (String.IsNullOrEmpty(strFz) || String.IsNullOrEmpty(strFzbb) || String.IsNullOrEmpty(strFzmbbb))
+            if (String.IsNullOrEmpty(strDataFile) || String.IsNullOrEmpty(strAppendFile) || String.IsNullOrEmpty(strOutputFile))
             {
                 timer1.Stop();
                 progressBar1.Value = 0;
@@ -145,12 +145,12 @@ namespace Report
             }
             try
             {
-                string strSjab = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + "zw1ab.doc";
-                string strLja = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + ".doc";
+                string strIntermediate = strOutputFile.Substring(0, strOutputFile.Length - 4) + "zw1ab.doc";
+                string strReport = strOutputFile.Substring(0, strOutputFile.Length - 4) + ".doc";
                 // This clears a stale intermediate left by an earlier run.
-                if (File.Exists(strSjab))
+                if (File.Exists(strIntermediate))
                 {
-                    File.Delete(strSjab);
+                    File.Delete(strIntermediate);
                 }
                 progressBar1.Value = 3;
                 label1.Text = "1%";
@@ -286,12 +286,12 @@ namespace Report
                     label1.Refresh();
                     progressBar1.Refresh();
                     SR.Close();                    
-                    document1.SaveToFile(strSjab);                    
+                    document1.SaveToFile(strIntermediate);                    
                     document1.Close();
                     // The saved intermediate is reopened so the copied document's body can be
                     // appended. Clone is needed because those objects belong to document2.
-                    Spire.Doc.Document document21 = new Spire.Doc.Document(strSjab);
-                    Spire.Doc.Document document2 = new Spire.Doc.Document(strLjaa);
+                    Spire.Doc.Document document21 = new Spire.Doc.Document(strIntermediate);
+                    Spire.Doc.Document document2 = new Spire.Doc.Document(strAppendCopy);
                     Spire.Doc.Section section2 = document21.LastSection;
                     foreach (Spire.Doc.Section s in document2.Sections)
                     {
@@ -332,7 +332,7 @@ namespace Report
                     progressBar1.Refresh(); 
                     // The report is always written in the .doc format whatever the intermediate
                     // was.
-                    document21.SaveToFile(strLja, Spire.Doc.FileFormat.Doc);
+                    document21.SaveToFile(strReport, Spire.Doc.FileFormat.Doc);
                     document21.Close();
                     progressBar1.Value = 100;
                     label1.Text = "100%";
@@ -341,12 +341,12 @@ namespace Report
                     timer1.Enabled = false;
                     try
                     {
-                        if (File.Exists(strLja))
+                        if (File.Exists(strReport))
                         {
                             // This opens the report in the program associated with its extension.
                             // If that fails, the report remains on disk and only a notice is
                             // shown.
-                            Process.Start(strLja);
+                            Process.Start(strReport);
                         }                        
                     }
                     catch
@@ -362,15 +362,15 @@ namespace Report
                     // process at the end of the method.
                     GC.Collect();
                     System.Windows.Forms.Application.Exit();
-                    // Only the finished report strLja is kept. The intermediate file and the
+                    // Only the finished report strReport is kept. The intermediate file and the
                     // copies made at 97 and 98 are removed.
-                    if (File.Exists(strSjab))
+                    if (File.Exists(strIntermediate))
                     {
-                        File.Delete(strSjab);
+                        File.Delete(strIntermediate);
                     }
-                    if (File.Exists(strLjaa))
+                    if (File.Exists(strAppendCopy))
                     {
-                        File.Delete(strLjaa);
+                        File.Delete(strAppendCopy);
                     }
                     if (File.Exists(strShujujihe))
                     {
@@ -402,11 +402,11 @@ namespace Report
         /// </summary>
         public void Pdf()
         {
-            string strFz = null;
-            string strFzbb = null;
-            string strFzmbbb = null;
+            string strDataFile = null;
+            string strAppendFile = null;
+            string strOutputFile = null;
             string strShujujihe = null;
-            string strLjaa = null;
+            string strAppendCopy = null;
             progressBar1.Minimum = 0;
             progressBar1.Maximum = 100;
             progressBar1.Value = 1;
@@ -416,22 +416,22 @@ namespace Report
                 if (File.Exists(GetPathNow() + "\\wjm.dat"))
                 {
                     StreamReader sr = new StreamReader(GetPathNow() + "\\wjm.dat", Encoding.Default, false);
-                    strFz = sr.ReadLine().Trim();
-                    strFzbb = sr.ReadLine().Trim();
-                    if (!String.IsNullOrEmpty(strFzbb))
+                    strDataFile = sr.ReadLine().Trim();
+                    strAppendFile = sr.ReadLine().Trim();
+                    if (!String.IsNullOrEmpty(strAppendFile))
                     {
-                        strFzbb = strFzbb.Substring(0, strFzbb.Length - 3) + "pdf";
+                        strAppendFile = strAppendFile.Substring(0, strAppendFile.Length - 3) + "pdf";
                     }
-                    strFzmbbb = sr.ReadLine().Trim();
-                    if (!String.IsNullOrEmpty(strFzmbbb))
+                    strOutputFile = sr.ReadLine().Trim();
+                    if (!String.IsNullOrEmpty(strOutputFile))
                     {
-                        strFzmbbb = strFzmbbb.Substring(0, strFzmbbb.Length - 3) + "pdf";
+                        strOutputFile = strOutputFile.Substring(0, strOutputFile.Length - 3) + "pdf";
                     }
                     sr.Close();
-                    strShujujihe = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + "jj.dat";
-                    strLjaa = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + "hb.pdf";
-                    System.IO.File.Copy(strFzbb, strLjaa, true);
-                    System.IO.File.Copy(strFz, strShujujihe, true);
+                    strShujujihe = strOutputFile.Substring(0, strOutputFile.Length - 4) + "jj.dat";
+                    strAppendCopy = strOutputFile.Substring(0, strOutputFile.Length - 4) + "hb.pdf";
+                    System.IO.File.Copy(strAppendFile, strAppendCopy, true);
+                    System.IO.File.Copy(strDataFile, strShujujihe, true);
                 }
                 else
                 {
@@ -451,7 +451,7 @@ namespace Report
                 System.Environment.Exit(0);
                 return;
             }
-            if (String.IsNullOrEmpty(strFz) || String.IsNullOrEmpty(strFzbb) || String.IsNullOrEmpty(strFzmbbb))
+            if (String.IsNullOrEmpty(strDataFile) || String.IsNullOrEmpty(strAppendFile) || String.IsNullOrEmpty(strOutputFile))
             {
                 timer1.Stop();
                 progressBar1.Value = 0;
@@ -460,18 +460,18 @@ namespace Report
             }
             try
             {
-                string strSjab = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + "zw1ab.pdf";
-                string strLja = strFzmbbb.Substring(0, strFzmbbb.Length - 4) + ".pdf";
-                if (File.Exists(strSjab))
+                string strIntermediate = strOutputFile.Substring(0, strOutputFile.Length - 4) + "zw1ab.pdf";
+                string strReport = strOutputFile.Substring(0, strOutputFile.Length - 4) + ".pdf";
+                if (File.Exists(strIntermediate))
                 {
-                    File.Delete(strSjab);
+                    File.Delete(strIntermediate);
                 }
                 progressBar1.Value = 3;
                 label1.Text = "1%";
                 try
                 {
                     iTextSharp.text.Document document = new iTextSharp.text.Document(HeaderAndFooterEvent.rect);
-                    FileStream stream = new FileStream(strSjab, FileMode.Create);
+                    FileStream stream = new FileStream(strIntermediate, FileMode.Create);
                     iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
                     document.Open();
                     writer.PageEvent = new HeaderAndFooterEvent();
@@ -596,8 +596,8 @@ namespace Report
                     stream.Close();
                     // The generated tables come first and the appended document follows in page
                     // order.
-                    string[] fileList = new string[2] { strSjab, strLjaa };
-                    mergePDFFiles(fileList, strLja);
+                    string[] fileList = new string[2] { strIntermediate, strAppendCopy };
+                    mergePDFFiles(fileList, strReport);
                     progressBar1.Value = 95;
                     label1.Text = str104;
                     label1.Refresh();
@@ -609,9 +609,9 @@ namespace Report
                     timer1.Enabled = false;
                     try
                     {
-                        if (File.Exists(strLja))
+                        if (File.Exists(strReport))
                         {
-                             Process.Start(strLja);
+                             Process.Start(strReport);
                         }
                         
                     }
@@ -625,17 +625,17 @@ namespace Report
                     }                                     
                     GC.Collect();
                     System.Windows.Forms.Application.Exit();                    
-                    if (File.Exists(strLjaa))
+                    if (File.Exists(strAppendCopy))
                     {
-                        File.Delete(strLjaa);
+                        File.Delete(strAppendCopy);
                     }
                     if (File.Exists(strShujujihe))
                     {
                         File.Delete(strShujujihe);
                     }
-                    if (File.Exists(strSjab))
+                    if (File.Exists(strIntermediate))
                     {
-                        File.Delete(strSjab);
+                        File.Delete(strIntermediate);
                     }
                 }
                 catch (Exception p)
