@@ -13,7 +13,7 @@ namespace Report
         /// <summary>
         /// 0 selects Word output and 1 selects PDF.
         /// </summary>
-        public int intSa;
+        public int intFormat;
         public Form1main formmain;
 
         public Form1()
@@ -35,11 +35,11 @@ namespace Report
             // formmain must be assigned before the form loads, or this throws.
             if (formmain.radioButton1.Checked)
             {
-                intSa = 0;                
+                intFormat = 0;                
             }
             else
             {
-                intSa = 1;                
+                intFormat = 1;                
             }            
             // Starting from the timer instead of Load lets the window appear before the export
             // blocks the UI thread.
@@ -53,7 +53,7 @@ namespace Report
         {
             try
             {
-                if (intSa == 0)
+                if (intFormat == 0)
                 {
                     SpireWord();
                 }
@@ -82,7 +82,7 @@ namespace Report
             progressBar1.Maximum = 100;
             progressBar1.Value = 1;
             label1.Text = "0%";
-            int intyw = 0;
+            int intTables = 0;
             try
             {
                 if (File.Exists(GetPathNow() + "\\wjm.dat"))
@@ -172,46 +172,46 @@ namespace Report
                     label1.Refresh();
                     progressBar1.Refresh();
                     StreamReader SR = new StreamReader(strShujujihe, Encoding.Default);
-                    string strhc = "";
-                    string str104 = "10%";
-                    int int104 = 15;
+                    string strLine = "";
+                    string strProgress = "10%";
+                    int intProgress = 15;
                     Spire.Doc.Table table1 = null;
                     while (SR.Peek() > 0)
                     {
-                        // A "kkkk" met inside a table is kept in strhc, so no new line is read
+                        // A "kkkk" met inside a table is kept in strLine, so no new line is read
                         // here; that marker starts the next table. Lines outside a table that are
                         // not "kkkk" are read and skipped.
-                        if (strhc != "kkkk")
+                        if (strLine != "kkkk")
                         {
-                            strhc = SR.ReadLine();
+                            strLine = SR.ReadLine();
                         }
-                        // Progress rises by one per outer line, from 15 and capped at 95. str104
-                        // lags one step behind int104: on the first pass the label gets "15%"
+                        // Progress rises by one per outer line, from 15 and capped at 95. strProgress
+                        // lags one step behind intProgress: on the first pass the label gets "15%"
                         // while the bar gets 16.
-                        if (int104 != 95)
+                        if (intProgress != 95)
                         {
-                            str104 = int104.ToString() + "%";
-                            int104 = int104 + 1;
+                            strProgress = intProgress.ToString() + "%";
+                            intProgress = intProgress + 1;
                         }
-                        if (strhc == "kkkk")
+                        if (strLine == "kkkk")
                         {
-                            strhc = "";
+                            strLine = "";
                             // Counts may be written as decimals; "3.0" parses and floors to 3.
                             // Parsing uses the current culture, and a line that is not a number
                             // throws into the outer catch.
                             int intR = (int)(Math.Floor(double.Parse(SR.ReadLine())));
                             int intC = (int)(Math.Floor(double.Parse(SR.ReadLine())));
-                            string strMc = SR.ReadLine();
+                            string strTitle = SR.ReadLine();
                             // The first title reuses the paragraph made at 139. Later titles get a
                             // new paragraph and a line break to separate them from the previous
                             // table.
-                            if (intyw != 0)
+                            if (intTables != 0)
                             {
                                 paragraph1 = section1.AddParagraph();
                                 paragraph1.AppendBreak(Spire.Doc.Documents.BreakType.LineBreak);                                
                             }
-                            paragraph1.AppendText(strMc);
-                            intyw = intyw + 1;
+                            paragraph1.AppendText(strTitle);
+                            intTables = intTables + 1;
                             // This sets the font on the title paragraph only. Cell text gets its
                             // font at 217 and 220.
                             foreach (var item in paragraph1.Items)
@@ -237,13 +237,13 @@ namespace Report
                                 {
                                     if (SR.Peek() > 0)
                                     {
-                                        string str106 = SR.ReadLine();
+                                        string strCell = SR.ReadLine();
                                         // The next table's marker arrived early. Pushing i and j
                                         // past their bounds and breaking leaves both loops, and
                                         // any cells not yet filled stay blank.
-                                        if (str106 == "kkkk")
+                                        if (strCell == "kkkk")
                                         {
-                                            strhc = str106;
+                                            strLine = strCell;
                                             j = intC + 1;
                                             i = intR + 1;
                                             break;
@@ -251,13 +251,13 @@ namespace Report
                                         // Cell values containing ".dat" are cut to the part after
                                         // the last backslash. Example: "D:\x\load.dat" shows as
                                         // "load.dat".
-                                        if (str106.Contains(".dat"))
+                                        if (strCell.Contains(".dat"))
                                         {
-                                            string[] strsz = str106.Split('\\');
-                                            str106 = strsz[strsz.Length - 1];
+                                            string[] strsz = strCell.Split('\\');
+                                            strCell = strsz[strsz.Length - 1];
                                         }
                                         paragraph1 = row.Cells[j - 1].AddParagraph();
-                                        Spire.Doc.Fields.TextRange txtRange1 = paragraph1.AppendText(str106);
+                                        Spire.Doc.Fields.TextRange txtRange1 = paragraph1.AppendText(strCell);
                                         txtRange1.CharacterFormat.FontSize = 12;
                                         row.Cells[j - 1].CellFormat.VerticalAlignment = Spire.Doc.Documents.VerticalAlignment.Middle;                                        
                                         paragraph1.Format.HorizontalAlignment = Spire.Doc.Documents.HorizontalAlignment.Center;
@@ -275,14 +275,14 @@ namespace Report
                                     }
                                 }
                             }
-                            progressBar1.Value = int104;
-                            label1.Text = str104;
+                            progressBar1.Value = intProgress;
+                            label1.Text = strProgress;
                             label1.Refresh();
                             progressBar1.Refresh();
                         }
                     }
                     progressBar1.Value = 95;
-                    label1.Text = str104;
+                    label1.Text = strProgress;
                     label1.Refresh();
                     progressBar1.Refresh();
                     SR.Close();                    
@@ -489,29 +489,29 @@ namespace Report
                     label1.Refresh();
                     progressBar1.Refresh();                    
                     StreamReader SR = new StreamReader(strShujujihe, Encoding.Default);
-                    string strhc = "";
-                    string str104 = "10%";
-                    int int104 = 15;
+                    string strLine = "";
+                    string strProgress = "10%";
+                    int intProgress = 15;
                     HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);                    
                     iTextSharp.text.pdf.PdfPTable table = null;
                     while (SR.Peek() > 0)
                     {
-                        if (strhc != "kkkk")
+                        if (strLine != "kkkk")
                         {
-                            strhc = SR.ReadLine();
+                            strLine = SR.ReadLine();
                         }
-                        if (int104 != 95)
+                        if (intProgress != 95)
                         {
-                            str104 = int104.ToString() + "%";
-                            int104 = int104 + 1;
+                            strProgress = intProgress.ToString() + "%";
+                            intProgress = intProgress + 1;
                         }                        
-                        if (strhc == "kkkk")
+                        if (strLine == "kkkk")
                         {
-                            strhc = "";
+                            strLine = "";
                             int intR = (int)(Math.Floor(double.Parse(SR.ReadLine())));
                             int intC = (int)(Math.Floor(double.Parse(SR.ReadLine())));
-                            string strMc = SR.ReadLine();                            
-                            document.Add(HeaderAndFooterEvent.AddParagraph("        " + strMc, 0, 0, 0, 1.5f));
+                            string strTitle = SR.ReadLine();                            
+                            document.Add(HeaderAndFooterEvent.AddParagraph("        " + strTitle, 0, 0, 0, 1.5f));
                             document.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));                            
                             table = new iTextSharp.text.pdf.PdfPTable(intC);
                             // Rows taller than the remaining space are split across pages instead
@@ -525,10 +525,10 @@ namespace Report
                                 {
                                     if (SR.Peek() > 0)
                                     {
-                                        string strsr5 = SR.ReadLine();
-                                        if (strsr5=="kkkk")
+                                        string strCell = SR.ReadLine();
+                                        if (strCell=="kkkk")
                                         {
-                                            strhc = strsr5;
+                                            strLine = strCell;
                                             // A PdfPTable renders only complete rows, so a row cut
                                             // short by the marker is padded with blank cells.
                                             // Without this its filled cells would be lost. When j
@@ -544,10 +544,10 @@ namespace Report
                                             i = intR + 1;
                                             break;
                                         }
-                                        if (strsr5.Contains(".dat"))
+                                        if (strCell.Contains(".dat"))
                                         {
-                                            string[] strsz = strsr5.Split('\\');
-                                            strsr5 = strsz[strsz.Length - 1];
+                                            string[] strsz = strCell.Split('\\');
+                                            strCell = strsz[strsz.Length - 1];
                                         }                                        
                                         if (intC != 2 && i == 1)
                                         {
@@ -556,13 +556,13 @@ namespace Report
                                             // background. It is reset to black before any other
                                             // cell is built.
                                             HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.White, 12, 0);
-                                            iTextSharp.text.pdf.PdfPCell cell = PdfCell(strsr5, 1, 1, 4f, 6f, new iTextSharp.text.BaseColor(Color.FromArgb(128, 128, 128)), 1, 1);                                            
+                                            iTextSharp.text.pdf.PdfPCell cell = PdfCell(strCell, 1, 1, 4f, 6f, new iTextSharp.text.BaseColor(Color.FromArgb(128, 128, 128)), 1, 1);                                            
                                             HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);
                                             table.AddCell(cell);
                                         }
                                         else
                                         {
-                                            table.AddCell(PdfCell(strsr5, 1, 1, 4f, 6f, iTextSharp.text.BaseColor.White, 1, 1));
+                                            table.AddCell(PdfCell(strCell, 1, 1, 4f, 6f, iTextSharp.text.BaseColor.White, 1, 1));
                                         }
                                     }
                                 }
@@ -576,8 +576,8 @@ namespace Report
                             }                            
                             document.Add(table);
                             table = null;
-                            progressBar1.Value = int104;
-                            label1.Text = str104;
+                            progressBar1.Value = intProgress;
+                            label1.Text = strProgress;
                             label1.Refresh();
                             progressBar1.Refresh();
                         }
@@ -599,7 +599,7 @@ namespace Report
                     string[] fileList = new string[2] { strIntermediate, strAppendCopy };
                     mergePDFFiles(fileList, strReport);
                     progressBar1.Value = 95;
-                    label1.Text = str104;
+                    label1.Text = strProgress;
                     label1.Refresh();
                     progressBar1.Refresh();
                     progressBar1.Value = 100;
