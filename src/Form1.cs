@@ -710,19 +710,18 @@ namespace Report
             }
         }        
         /// <summary>
-        /// Arguments pass straight through. Note that rowplan comes before colplan and sets
-        /// Rowspan.
+        /// Arguments pass straight through. Note that rowspan comes before colspan.
         /// </summary>
-        private iTextSharp.text.pdf.PdfPCell PdfCell(string text, int verticalalignment, int horizontalaignment, float padding, float paddingbottom, iTextSharp.text.BaseColor color, int rowplan,int colplan)
+        private iTextSharp.text.pdf.PdfPCell PdfCell(string text, int verticalalignment, int horizontalalignment, float padding, float paddingbottom, iTextSharp.text.BaseColor color, int rowspan,int colspan)
         {
             iTextSharp.text.pdf.PdfPCell cell = new iTextSharp.text.pdf.PdfPCell(HeaderAndFooterEvent.AddParagraph(text));
             cell.VerticalAlignment = verticalalignment;
-            cell.HorizontalAlignment = horizontalaignment;
+            cell.HorizontalAlignment = horizontalalignment;
             cell.Padding = padding;
             cell.PaddingBottom = paddingbottom;
             cell.BackgroundColor = color;
-            cell.Colspan = colplan;
-            cell.Rowspan = rowplan;
+            cell.Colspan = colspan;
+            cell.Rowspan = rowspan;
             return cell;
         }
         private iTextSharp.text.pdf.PdfPTable PDFTable2()
