@@ -695,13 +695,13 @@ namespace Report
             for (int p = 0; p < newPages.Count; p++)
             {
                 document.NewPage();
-                HeaderAndFooterEvent.OnEndPage1(writer, document);
-                HeaderAndFooterEvent.OnStartPage1(writer, document);                
+                HeaderAndFooterEvent.DrawFooter(writer, document);
+                HeaderAndFooterEvent.DrawHeader(writer, document);                
                 newPage = newPages[p];
                 cb.AddTemplate(newPage, 0, 0);
             }
             // This runs while the writer is still open, before document.Close.
-            HeaderAndFooterEvent.OnCloseDocument1(writer, document);
+            HeaderAndFooterEvent.DrawPageTotal(writer, document);
             document.Close();
             stream.Close();
             foreach (iTextSharp.text.pdf.PdfReader r in readers)

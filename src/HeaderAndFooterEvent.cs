@@ -37,7 +37,7 @@ namespace Report
             return paragraph;
         }
 
-        public static void OnStartPage1(PdfWriter writer, Document document)
+        public static void DrawHeader(PdfWriter writer, Document document)
         {
             if (PAGE_NUMBER)
             {
@@ -49,7 +49,7 @@ namespace Report
         /// The footer's text ends at the centre of the page and tpl, which gets the total and
         /// " 页" when the document closes, begins there.
         /// </summary>
-        public static void OnEndPage1(PdfWriter writer, Document document)
+        public static void DrawFooter(PdfWriter writer, Document document)
         {
             if (PAGE_NUMBER)
             {
@@ -59,7 +59,7 @@ namespace Report
             }
         }
 
-        public static void OnCloseDocument1(PdfWriter writer, Document document)
+        public static void DrawPageTotal(PdfWriter writer, Document document)
         {
             if (PAGE_NUMBER)
             {
@@ -81,17 +81,17 @@ namespace Report
 
         public override void OnStartPage(PdfWriter writer, Document document)
         {
-            OnStartPage1(writer, document);
+            DrawHeader(writer, document);
         }
 
         public override void OnEndPage(PdfWriter writer, Document document)
         {
-            OnEndPage1(writer, document);
+            DrawFooter(writer, document);
         }
 
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
-            OnCloseDocument1(writer, document);
+            DrawPageTotal(writer, document);
         }
     }
 }
