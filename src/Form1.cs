@@ -222,8 +222,6 @@ namespace Report
                                     (item as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                 }
                             }
-                            table1 = null;
-                            table1 = new Spire.Doc.Table(document1);
                             table1 = section1.AddTable(true);
                             // ResetCells builds the full intR by intC grid up front, so a table
                             // cut short leaves empty cells rather than missing ones.
@@ -675,7 +673,6 @@ namespace Report
             List<iTextSharp.text.pdf.PdfImportedPage> newPages = new List<iTextSharp.text.pdf.PdfImportedPage>();
             List<iTextSharp.text.pdf.PdfReader> readers = new List<iTextSharp.text.pdf.PdfReader>();
             int totalPage;
-            iTextSharp.text.pdf.PdfImportedPage page;
             for (int i = 0; i < fileList.Length; i++)
             {
                 reader = new iTextSharp.text.pdf.PdfReader(fileList[i]);
@@ -683,12 +680,10 @@ namespace Report
                 totalPage = reader.NumberOfPages;
                 for (int p = 1; p <= totalPage; p++)
                 {
-                    page = writer.GetImportedPage(reader, p);
-                    newPages.Add(page);
+                    newPages.Add(writer.GetImportedPage(reader, p));
                 }
             }
             HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);
-            iTextSharp.text.pdf.PdfImportedPage newPage;
             // Each imported page is drawn at the origin onto a new page of size rect, with no
             // scaling. The header and footer calls run for every page before its content is
             // placed.
@@ -697,8 +692,7 @@ namespace Report
                 document.NewPage();
                 HeaderAndFooterEvent.DrawFooter(writer, document);
                 HeaderAndFooterEvent.DrawHeader(writer, document);                
-                newPage = newPages[p];
-                cb.AddTemplate(newPage, 0, 0);
+                cb.AddTemplate(newPages[p], 0, 0);
             }
             // This runs while the writer is still open, before document.Close.
             HeaderAndFooterEvent.DrawPageTotal(writer, document);

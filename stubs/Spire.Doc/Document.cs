@@ -121,7 +121,7 @@ namespace Spire.Doc
 
         public Table AddTable(bool showBorder)
         {
-            Table table = new Table((Document)null);
+            Table table = new Table();
             if (showBorder)
             {
                 table.Element.GetFirstChild<W.TableProperties>().TableBorders = new W.TableBorders(
@@ -231,7 +231,7 @@ namespace Spire.Doc
 
     public class Table : DocumentObject
     {
-        public Table(Document document)
+        internal Table()
             : this(new W.Table(new W.TableProperties { TableWidth = new W.TableWidth { Width = "5000", Type = W.TableWidthUnitValues.Pct } }))
         {
         }
