@@ -265,7 +265,7 @@ namespace Report
                                         // page.
                                         if (intC != 2 && i == 1)
                                         {
-                                            row.Cells[j - 1].CellFormat.BackColor = Color.FromArgb(128, 128, 128);
+                                            row.Cells[j - 1].CellFormat.BackColor = Color.Gray;
                                             txtRange1.CharacterFormat.TextColor = Color.White;
                                             txtRange1.CharacterFormat.Bold = true;
                                             row.IsHeader = true;
@@ -490,7 +490,7 @@ namespace Report
                     string strLine = "";
                     string strProgress = "10%";
                     int intProgress = 15;
-                    HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);                    
+                    HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);                    
                     iTextSharp.text.pdf.PdfPTable table = null;
                     while (SR.Peek() > 0)
                     {
@@ -553,9 +553,9 @@ namespace Report
                                             // built, so the header text shows on the grey
                                             // background. It is reset to black before any other
                                             // cell is built.
-                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.White, 12, 0);
-                                            iTextSharp.text.pdf.PdfPCell cell = PdfCell(strCell, 1, 1, 4f, 6f, new iTextSharp.text.BaseColor(Color.FromArgb(128, 128, 128)), 1, 1);                                            
-                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);
+                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
+                                            iTextSharp.text.pdf.PdfPCell cell = PdfCell(strCell, 1, 1, 4f, 6f, iTextSharp.text.BaseColor.Gray, 1, 1);                                            
+                                            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                             table.AddCell(cell);
                                         }
                                         else
@@ -683,7 +683,7 @@ namespace Report
                     newPages.Add(writer.GetImportedPage(reader, p));
                 }
             }
-            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, 0);
+            HeaderAndFooterEvent.SetFont(iTextSharp.text.BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
             // Each imported page is drawn at the origin onto a new page of size rect, with no
             // scaling. The header and footer calls run for every page before its content is
             // placed.
