@@ -88,7 +88,7 @@ namespace Report
                 if (File.Exists(GetPathNow() + "\\wjm.dat"))
                {
                     // Encoding.Default is the system ANSI code page, so the paths must be written
-                    // in it. The data file at 152 is read the same way.
+                    // in it. The data file's copy is read the same way.
                     StreamReader sr = new StreamReader((GetPathNow() + "\\wjm.dat"), Encoding.Default, false);
                     // ReadLine returns null past the end of the file, so a wjm.dat with fewer than
                     // three lines throws here and ends in the catch below.
@@ -107,7 +107,7 @@ namespace Report
                     }
                     sr.Close();
                     // The work files are named from the output base. Example: a third line
-                    // "C:\a\calc.dat" becomes "C:\a\calc.doc" at 92, and cutting the last 4
+                    // "C:\a\calc.dat" becomes "C:\a\calc.doc" above, and cutting the last 4
                     // characters gives "C:\a\calcjj.dat" here and "C:\a\calchb.doc" next. An empty
                     // third line makes this Substring throw, which the catch below turns into a
                     // message and exit.
@@ -202,7 +202,7 @@ namespace Report
                             int intR = (int)(Math.Floor(double.Parse(SR.ReadLine())));
                             int intC = (int)(Math.Floor(double.Parse(SR.ReadLine())));
                             string strTitle = SR.ReadLine();
-                            // The first title reuses the paragraph made at 139. Later titles get a
+                            // The first title reuses the paragraph made with the section. Later titles get a
                             // new paragraph and a line break to separate them from the previous
                             // table.
                             if (intTables != 0)
@@ -213,7 +213,7 @@ namespace Report
                             paragraph1.AppendText(strTitle);
                             intTables = intTables + 1;
                             // This sets the font on the title paragraph only. Cell text gets its
-                            // font at 217 and 220.
+                            // font where each cell is filled.
                             foreach (var item in paragraph1.Items)
                             {
                                 if (item is Spire.Doc.Fields.TextRange)
@@ -300,7 +300,7 @@ namespace Report
                     }
                     if (document21.Sections != null && document21.Sections.Count > 0)
                     {
-                        // The intermediate has the single section created at 138, and appended
+                        // The intermediate has the single section created with document1, and appended
                         // content goes into that same section, so this header and footer cover
                         // every page.
                         Spire.Doc.Section sect = document21.Sections[0];
@@ -361,7 +361,7 @@ namespace Report
                     GC.Collect();
                     System.Windows.Forms.Application.Exit();
                     // Only the finished report strReport is kept. The intermediate file and the
-                    // copies made at 97 and 98 are removed.
+                    // copies made at the start are removed.
                     if (File.Exists(strIntermediate))
                     {
                         File.Delete(strIntermediate);
